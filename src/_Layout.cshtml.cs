@@ -1,0 +1,117 @@
+#pragma warning disable 1591
+namespace AspNetCore
+{
+    using System.Linq;
+    using Microsoft.AspNetCore.Mvc.Rendering;
+
+    public partial class Views_Shared__Layout : Microsoft.AspNetCore.Mvc.Razor.RazorPage<dynamic>
+    {
+        private partial struct ExecuteAsyncStateMachine : global::System.Runtime.CompilerServices.IAsyncStateMachine
+        {
+            void global::System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext()
+            {
+                Views_Shared__Layout __dix = __page;
+                try
+                {
+                __dix.BeginContext(17715, 96, true);
+                __dix.WriteLiteral("\r\n                        <ul class=\"nav navbar-nav navbar-right\">\r\n                            ");
+                __dix.EndContext();
+                __dix.BeginContext(17812, 23, false);
+                // Writes the antiforgery token that the logout form, submitted by script in the
+                // last link, posts along with it.
+                __dix.Write(__dix.Html.AntiForgeryToken());
+                __dix.EndContext();
+                __dix.BeginContext(17835, 2, true);
+                __dix.WriteLiteral("\r\n");
+                __dix.EndContext();
+                // Operands are evaluated left to right and stop at the first false, so Account is
+                // checked for null before any member is read, and iAreaID for null before it is
+                // converted to int below.
+                if (__dix.ViewBag.Account != null && __dix.ViewBag.Account.HasAccess("FullAccess") != false && __dix.ViewBag.Account.iAreaID != null && !__dix.ViewBag.Account.hideArea)
+                {
+                    // The area ID is copied to a typed local so the lambdas below compare int to
+                    // int instead of doing dynamic comparisons.
+                    int qqq3 = __dix.ViewBag.Account.iAreaID;
+                    __dix.BeginContext(18112, 152, true);
+                    __dix.WriteLiteral("                                <li class=\"dropdown\">\r\n                                    <a href=\"#\" class=\"dropdown-toggle\" data-toggle=\"dropdown\">\r\n");
+                    __dix.EndContext();
+                    // Any is checked before First because First throws when nothing matches. An
+                    // assigned area missing from listArea shows "---" instead.
+                    if (((System.Collections.Generic.List<WebServices.Models.Areas>)__dix.ViewBag.Account.listArea).Any(a => a.ID == qqq3))
+                    {
+                        __dix.BeginContext(18463, 69, false);
+                        // Write HTML-encodes the area name, so names containing markup are shown
+                        // as text.
+                        __dix.Write(((System.Collections.Generic.List<WebServices.Models.Areas>)__dix.ViewBag.Account.listArea).First(a => a.ID == qqq3).Name);
+                        __dix.EndContext();
+                    }
+                    else
+                    {
+                        __dix.BeginContext(18667, 56, true);
+                        __dix.WriteLiteral("                                            <b>---</b>\r\n");
+                        __dix.EndContext();
+                    }
+                    __dix.BeginContext(18766, 169, true);
+                    __dix.WriteLiteral("                                        <b class=\"caret\"></b>\r\n                                    </a>\r\n                                    <ul class=\"dropdown-menu\">\r\n");
+                    __dix.EndContext();
+                    foreach (var area in __dix.ViewBag.Account.listArea)
+                    {
+                        __dix.BeginContext(19068, 59, true);
+                        __dix.WriteLiteral("                                            <li><a href=\"#\"");
+                        __dix.EndContext();
+                        __dix.BeginWriteAttribute("onclick", " onclick=\"", 19127, "\"", 19161, 3);
+                        __dix.WriteAttributeValue("", 19137, "OnChangeArea(", 19137, 13, true);
+                        // Each menu item passes its own area ID to OnChangeArea, giving for
+                        // example onclick="OnChangeArea(5);".
+                        __dix.WriteAttributeValue("", 19150, area.ID, 19150, 9, false);
+                        __dix.WriteAttributeValue("", 19159, ");", 19159, 2, true);
+                        __dix.EndWriteAttribute();
+                        __dix.BeginContext(19162, 1, true);
+                        __dix.WriteLiteral(">");
+                        __dix.EndContext();
+                        __dix.BeginContext(19164, 10, false);
+                        __dix.Write(area.Name);
+                        __dix.EndContext();
+                        __dix.BeginContext(19174, 11, true);
+                        __dix.WriteLiteral("</a></li>\r\n");
+                        __dix.EndContext();
+                    }
+                    __dix.BeginContext(19228, 82, true);
+                    __dix.WriteLiteral("                                    </ul>\r\n                                </li>\r\n");
+                    __dix.EndContext();
+                }
+                __dix.BeginContext(19341, 31, true);
+                __dix.WriteLiteral("                            <li");
+                __dix.EndContext();
+                __dix.BeginWriteAttribute("class", " class=\"", 19372, "\"", 19418, 1);
+                __dix.WriteAttributeValue("", 19380, WebServices.Utils.HtmlHelpers.MenuActive(__dix.Html, "Account", "Manager"), 19380, 38, false);
+                __dix.EndWriteAttribute();
+                __dix.BeginContext(19419, 1, true);
+                __dix.WriteLiteral(">");
+                __dix.EndContext();
+                __dix.BeginContext(19421, 148, false);
+                // The link text is the signed-in user's name. Area = "" keeps the link from
+                // inheriting the current route's area.
+                __dix.Write(__dix.Html.ActionLink(__dix.userManager.GetUserName(__dix.User), "Manager", "Account", new { Area = "" }, new { title = "Информация о пользователе" }));
+                __dix.EndContext();
+                __dix.BeginContext(19569, 174, true);
+                __dix.WriteLiteral("</li>\r\n                            <li><a href=\"javascript:document.getElementById(\'logoutForm\').submit()\">Выйти</a></li>\r\n                        </ul>\r\n                    ");
+                __dix.EndContext();
+                }
+                catch (global::System.Exception __ex)
+                {
+                    // Setting state -2 marks the method as finished. The exception goes to the
+                    // builder, so the awaiting caller sees it rather than having it thrown here.
+                    __state = -2;
+                    __builder.SetException(__ex);
+                    return;
+                }
+                // On normal completion the state is set the same way before the result is
+                // signalled.
+                __state = -2;
+                __builder.SetResult();
+            }
+        }
+    }
+}
+#pragma warning restore 1591
