@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Shared__Layout), @"mvc.1.0.view", @"/Views/Shared/_Layout.cshtml")]
 namespace AspNetCore
 {
     using System.Linq;
@@ -13,6 +14,18 @@ namespace AspNetCore
                 Views_Shared__Layout __dix = __page;
                 try
                 {
+                // The document head, with the libraries that the views' scripts use, and the navbar.
+                __dix.WriteLiteral("<!DOCTYPE html>\r\n<html>\r\n<head>\r\n    <meta charset=\"utf-8\" />\r\n    <meta name=\"viewport\" content=\"width=device-width, initial-scale=1.0\" />\r\n    <title>");
+                __dix.Write(__dix.ViewBag.Title);
+                __dix.WriteLiteral("</title>\r\n    <link rel=\"stylesheet\" href=\"/lib/bootstrap/dist/css/bootstrap.min.css\" />\r\n    <style>\r\n        [v-cloak] { display: none; }\r\n    </style>\r\n    <script src=\"/lib/jquery/dist/jquery.min.js\"></script>\r\n    <script src=\"/lib/bootstrap/dist/js/bootstrap.min.js\"></script>\r\n    <script src=\"/lib/vue/dist/vue.min.js\"></script>\r\n</head>\r\n<body>\r\n    <div class=\"navbar navbar-default\">\r\n        <div class=\"container\">\r\n            <div class=\"navbar-header\">\r\n                <a class=\"navbar-brand\" href=\"/\">WebServices</a>\r\n            </div>\r\n            <ul class=\"nav navbar-nav\">\r\n                <li");
+                __dix.BeginWriteAttribute("class", " class=\"", 0, "\"", 0, 1);
+                __dix.WriteAttributeValue("", 0, WebServices.Utils.HtmlHelpers.MenuActive(__dix.Html, "Account", "Users"), 0, 0, false);
+                __dix.EndWriteAttribute();
+                __dix.WriteLiteral("><a href=\"/Account/Users\">Пользователи</a></li>\r\n            </ul>\r\n");
+                // The logout form, and the part inside it, are only there for a signed-in user.
+                if (__dix.User.Identity.IsAuthenticated)
+                {
+                __dix.WriteLiteral("                    <form action=\"/Account/LogOff\" method=\"post\" id=\"logoutForm\" class=\"navbar-right\">");
                 __dix.BeginContext(17715, 96, true);
                 __dix.WriteLiteral("\r\n                        <ul class=\"nav navbar-nav navbar-right\">\r\n                            ");
                 __dix.EndContext();
@@ -97,6 +110,14 @@ namespace AspNetCore
                 __dix.BeginContext(19569, 174, true);
                 __dix.WriteLiteral("</li>\r\n                            <li><a href=\"javascript:document.getElementById(\'logoutForm\').submit()\">Выйти</a></li>\r\n                        </ul>\r\n                    ");
                 __dix.EndContext();
+                __dix.WriteLiteral("</form>\r\n");
+                }
+                __dix.WriteLiteral("        </div>\r\n    </div>\r\n");
+                __dix.Write(__dix.RenderBody());
+                // Stores the chosen area for the signed-in user, then shows the page again in it.
+                __dix.WriteLiteral("\r\n    <script type=\"text/javascript\">\r\n        function OnChangeArea(id) {\r\n            $.post(\"/Account/ChangeArea\", { id: id }).done(function () { location.reload(); });\r\n        }\r\n    </script>\r\n");
+                __dix.Write(__dix.RenderSection("scripts", required: false));
+                __dix.WriteLiteral("</body>\r\n</html>\r\n");
                 }
                 catch (global::System.Exception __ex)
                 {
