@@ -82,9 +82,10 @@ namespace WebServices.Controllers
         public async Task<IActionResult> Users()
         {
             ViewBag.ListMRoadUser = await Rows().ToListAsync();
-            ViewBag.RoleList = await db.Roles.Select(r => new { r.ID, r.Name }).ToListAsync();
+            var roles = await db.Roles.ToListAsync();
+            ViewBag.RoleList = roles.Select(r => new { r.ID, r.Name }).ToList();
             ViewBag.SubjectList = await db.Subjects.ToListAsync();
-            ViewBag.RolesWithRequiredSubject = await db.Roles.Where(r => r.RequiresSubject).Select(r => r.ID).ToListAsync();
+            ViewBag.RolesWithRequiredSubject = roles.Where(r => r.RequiresSubject).Select(r => r.ID).ToList();
             return View();
         }
 
