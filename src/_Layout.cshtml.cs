@@ -43,18 +43,18 @@ namespace AspNetCore
                 {
                     // The area ID is copied to a typed local so the lambdas below compare int to
                     // int instead of doing dynamic comparisons.
-                    int qqq3 = __page.ViewBag.Account.iAreaID;
+                    int areaId = __page.ViewBag.Account.iAreaID;
                     __page.BeginContext(18112, 152, true);
                     __page.WriteLiteral("                                <li class=\"dropdown\">\r\n                                    <a href=\"#\" class=\"dropdown-toggle\" data-toggle=\"dropdown\">\r\n");
                     __page.EndContext();
                     // Any is checked before First because First throws when nothing matches. An
                     // assigned area missing from listArea shows "---" instead.
-                    if (((System.Collections.Generic.List<WebServices.Models.Areas>)__page.ViewBag.Account.listArea).Any(a => a.ID == qqq3))
+                    if (((System.Collections.Generic.List<WebServices.Models.Areas>)__page.ViewBag.Account.listArea).Any(a => a.ID == areaId))
                     {
                         __page.BeginContext(18463, 69, false);
                         // Write HTML-encodes the area name, so names containing markup are shown
                         // as text.
-                        __page.Write(((System.Collections.Generic.List<WebServices.Models.Areas>)__page.ViewBag.Account.listArea).First(a => a.ID == qqq3).Name);
+                        __page.Write(((System.Collections.Generic.List<WebServices.Models.Areas>)__page.ViewBag.Account.listArea).First(a => a.ID == areaId).Name);
                         __page.EndContext();
                     }
                     else
