@@ -55,17 +55,23 @@ namespace WebServices.Tests
             await page.ReloadAsync();
         }
 
+        // Bootstrap focuses a dialog once it has faded in; keys typed before that are lost.
+        private Task WaitForDialogAsync(string dialog)
+        {
+            return page.WaitForFunctionAsync($"() => document.activeElement === document.querySelector('{dialog}')");
+        }
+
         private async Task ClickRowAsync(string login, string action, string dialog)
         {
             await page.EvaluateFunctionAsync("(login, action) => [...document.querySelectorAll('#vue-app .table tbody tr')].find(tr => tr.children[4].textContent === login).querySelector('button.' + action).click()", login, action);
-            await page.WaitForSelectorAsync(dialog, new WaitForSelectorOptions { Visible = true });
+            await WaitForDialogAsync(dialog);
         }
 
         [Fact]
         public async Task AddKeepsSaveDisabledUntilTheUserIsValidThenAddsTheRow()
         {
             await page.ClickAsync(".btn-group .btn-default");
-            await page.WaitForSelectorAsync("#Login", new WaitForSelectorOptions { Visible = true });
+            await WaitForDialogAsync("#edit-item-dialog");
             Assert.True(await SaveDisabledAsync());
             await page.TypeAsync("#Login", "kuznetsov");
             await page.SelectAsync("#edit-item-dialog select[tabindex='6']", "2");
@@ -88,7 +94,7 @@ namespace WebServices.Tests
         public async Task SaveErrorShowsTheServersTextInTheErrorDialog()
         {
             await page.ClickAsync(".btn-group .btn-default");
-            await page.WaitForSelectorAsync("#Login", new WaitForSelectorOptions { Visible = true });
+            await WaitForDialogAsync("#edit-item-dialog");
             await page.TypeAsync("#Login", "admin");
             await page.SelectAsync("#edit-item-dialog select[tabindex='6']", "2");
             await page.TypeAsync("#Password", "12345");
@@ -101,7 +107,7 @@ namespace WebServices.Tests
         public async Task EditChangesTheRow()
         {
             await AddOperatorAsync("smirnov");
-            await ClickRowAsync("smirnov", "edit", "#Family");
+            await ClickRowAsync("smirnov", "edit", "#edit-item-dialog");
             Assert.Null(await page.QuerySelectorAsync("#Password"));
             await page.TypeAsync("#Family", "Смирнов");
             await page.ClickAsync(Save);
@@ -120,7 +126,7 @@ namespace WebServices.Tests
         public async Task RemoveWithConfirmDropsTheRow()
         {
             await AddOperatorAsync("vasiliev");
-            await ClickRowAsync("vasiliev", "remove", "#remove-dialog .btn-danger");
+            await ClickRowAsync("vasiliev", "remove", "#remove-dialog");
             await page.ClickAsync("#remove-dialog .btn-danger");
             await WaitForRowsAsync("!rows.some(r => r[4] === 'vasiliev')");
             await page.ReloadAsync();
